@@ -132,7 +132,7 @@ namespace UnityEngine {
 		// Runs to the first yield now; Engine.Step resumes it when its wait is over.
 		public void StartCoroutine(IEnumerator routine) {
 			if (routine.MoveNext()) {
-				Engine.waiting.Add((this, Time.time + (routine.Current as WaitForSeconds)?.seconds ?? 0, routine));
+				Engine.waiting.Add((this, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0), routine));
 			}
 		}
 		public void Invoke(string methodName, float time) => StartCoroutine(CallLater(methodName, time));
