@@ -51,8 +51,9 @@ public class Scene {
 
 	// Prints a value when it changes.
 	static void Log(string key, object value) {
-		if (!last.TryGetValue(key, out string old) || old != value.ToString()) {
-			Console.WriteLine($"{Time.time:F2}s {key}: {last[key] = value.ToString()}");
+		string text = value.ToString();
+		if (last.GetValueOrDefault(key) != text) {
+			Console.WriteLine($"{Time.time:F2}s {key}: {last[key] = text}");
 		}
 	}
 
