@@ -123,7 +123,7 @@ public class HandController : MonoBehaviour {
 	}
 	
 	public void TransformHand(){
-		curRot.z += prevDir * Time.deltaTime * swipeSpeed;
+		curRot.z += swipeDir * Time.deltaTime * swipeSpeed;
 		curRot.z = Mathf.Clamp (curRot.z, minZ, maxZ);
 		transform.eulerAngles = curRot;
 	}

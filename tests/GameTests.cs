@@ -68,7 +68,7 @@ public class GameTests {
 		Application.isEditor = false;
 		Frames(3, true, -6);
 		Assert.Equal(7.2f, s.hand.swipeDir, 4);
-		Assert.Equal(245 + 2 * 7.2f * 0.02f * 20, s.hand.curRot.z, 3);
+		Assert.Equal(245 + 3 * 7.2f * 0.02f * 20, s.hand.curRot.z, 3);
 	}
 
 	[Fact]
